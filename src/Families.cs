@@ -2,7 +2,6 @@ namespace Keysight.KtMPxiChassis
 {
     using ZennoVex.Nimbus;
     using Ivi.Driver;
-    using Ivi.Driver.Interop;
     
     /// <summary>
     /// Proxy for a dual-based instrument family

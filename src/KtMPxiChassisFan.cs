@@ -10,7 +10,6 @@ namespace Keysight.KtMPxiChassis
 	using System.Runtime.CompilerServices;
 	using Ivi.Driver;
 	using ZennoVex.Nimbus;
-	using KtPxiCUtilitiesWrapper;
 
 	/// <SUMMARY>
 	/// Keysight.KtMPxiChassis Driver, Channel 'Fan' class.

@@ -9,7 +9,6 @@ namespace Keysight.KtMPxiChassis
 	using System.Runtime.CompilerServices;
 	using Ivi.Driver;
 	using ZennoVex.Nimbus;
-	using KtPxiCUtilitiesWrapper;
 
 	/// <SUMMARY>
 	/// Keysight.KtMPxiChassis Driver, RepCap 'FanTray' class.
@@ -21,6 +20,12 @@ namespace Keysight.KtMPxiChassis
 	{
 		public KtMPxiChassisFanTray ()
 		{
+		}
+
+		internal override void InitNode ()
+		{
+			this.CollectionStyleRepCaps[ typeof(KtMPxiChassisFan) ] = new KtMPxiChassisFanCollection (this, "Fan");
+			base.InitNode ();
 		}
 		#region IKtMPxiChassisFanTray Members
 

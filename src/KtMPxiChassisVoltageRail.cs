@@ -2,7 +2,6 @@ namespace Keysight.KtMPxiChassis
 {
     using System;
     using Ivi.Driver;
-    using Ivi.Driver.Interop;
     using ZennoVex.Nimbus;
     
     

@@ -4,7 +4,6 @@ namespace Keysight.KtMPxiChassis
     using System.Collections.Generic;
     using System.Linq;
     using Ivi.Driver;
-    using Ivi.Driver.Interop;
     using ZennoVex.Nimbus;
     
     

@@ -13,6 +13,7 @@ namespace Keysight.KtMPxiChassis
 
         KtPxiCFamilyFundamentalWrapper.KtPxiCFamilyFundamentalWrapper _FundWrapper;
         KtMPxiChassis _pxiChassisDriver;
+        uint _alarmIndex;
 
         public KtMPxiChassisReferenceClock(DriverNode parent) : base(parent)
         {
@@ -22,6 +23,7 @@ namespace Keysight.KtMPxiChassis
         {
             _pxiChassisDriver = (KtMPxiChassis)Root;
             _FundWrapper = _pxiChassisDriver.FundWrapper;
+            _alarmIndex = _pxiChassisDriver.GetAlarmIndex(AlarmName);
             base.InitNode();
         }
 
@@ -133,7 +135,7 @@ namespace Keysight.KtMPxiChassis
                 {
                     CheckDisposed();
                     bool alarmEnable = false;
-                    int status = _FundWrapper.GetAlarmEnable(_pxiChassisDriver.GetAlarmIndex(AlarmName), ref alarmEnable);
+                    int status = _FundWrapper.GetAlarmEnable(_alarmIndex, ref alarmEnable);
                     if (status != KtPxiCConstants.VI_SUCCESS)
                     {
                         throw new KtMPxiChassisException(_pxiChassisDriver.lookupInstrumentError(status, "ReferenceClock_get_AlarmEnabled"));
@@ -147,7 +149,7 @@ namespace Keysight.KtMPxiChassis
                 using (AcquireLock())
                 {
                     CheckDisposed();
-                    int status = _FundWrapper.SetAlarmEnable(_pxiChassisDriver.GetAlarmIndex(AlarmName), value);
+                    int status = _FundWrapper.SetAlarmEnable(_alarmIndex, value);
                     if (status != KtPxiCConstants.VI_SUCCESS)
                     {
                         throw new KtMPxiChassisException(_pxiChassisDriver.lookupInstrumentError(status, "ReferenceClock_set_AlarmEnabled"));
@@ -166,7 +168,7 @@ namespace Keysight.KtMPxiChassis
                 {
                     CheckDisposed();
                     bool alarmCondition = false;
-                    int status = _FundWrapper.GetAlarmCondition(_pxiChassisDriver.GetAlarmIndex(AlarmName), ref alarmCondition);
+                    int status = _FundWrapper.GetAlarmCondition(_alarmIndex, ref alarmCondition);
                     if (status != KtPxiCConstants.VI_SUCCESS)
                     {
                         throw new KtMPxiChassisException(_pxiChassisDriver.lookupInstrumentError(status, "ReferenceClock_get_AlarmOccurred"));
@@ -183,7 +185,7 @@ namespace Keysight.KtMPxiChassis
             using (AcquireLock())
             {
                 CheckDisposed();
-                int status = _FundWrapper.ClearAlarmCondition(_pxiChassisDriver.GetAlarmIndex(AlarmName));
+                int status = _FundWrapper.ClearAlarmCondition(_alarmIndex);
                 if (status != KtPxiCConstants.VI_SUCCESS)
                 {
                     throw new KtMPxiChassisException(_pxiChassisDriver.lookupInstrumentError(status, "ReferenceClock_AlarmClear"));

@@ -51,8 +51,9 @@ namespace Keysight.KtMPxiChassis
 		protected override void GetDynamicRepCapNames (string repCapName, IList<string> physicalNames)
 		{
 			int returnValue = 0;
-			// Fan numbers are queried from 1 up to fanCount - 1, so a count of 3 queries fans 1
-			// and 2 and a count of 0 or 1 adds no names.
+			// Fan positions are queried from 1 up to fanCount - 1, so a count of 3 queries positions 1
+			// and 2 and a count of 0 or 1 adds no names; position 0 is the fixed [PhysicalNames]
+			// name FAN1 on KtMPxiChassisFan.
 			int minFanIndex = 1;
 
 			// The tray number is the physical name index as it stands, with no minimum added.

@@ -29,7 +29,7 @@ namespace Keysight.KtMPxiChassis
 
             int ret = 0;
 
-
+            // Tray position 0 is the fixed [PhysicalNames] name FAN_TRAY1 on KtMPxiChassisFanTray.
             for (int i = Convert.ToInt32(_FundWrapper.GetFanTrayCount()), j = 1; j < i; j++)
             {
                 string strName = "";

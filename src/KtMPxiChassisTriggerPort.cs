@@ -190,7 +190,7 @@ namespace Keysight.KtMPxiChassis
                         throw new KtMPxiChassisException(errorMessage);
                     }
 
-                    TriggerSegment retVal = (TriggerSegment)Convert.ToInt32(busSegment);
+                    TriggerSegment retVal = (TriggerSegment)busSegment;
                     PollInstrumentErrors();
                     return retVal;
                 }
@@ -237,14 +237,14 @@ namespace Keysight.KtMPxiChassis
                     uint minIndex = _FundWrapper.GetTriggerPortMinIndex();
                     int status = 0;
 					string functionName = "TriggerPort_get_InputDestination";
-                    int rTITP3MinIndex = 2;
+                    uint busSegment = 2;
 
                     if (Session.InstrumentModel == "M9010A")
                     {
-                        rTITP3MinIndex = 1;
+                        busSegment = 1;
                     }
 
-                    status = _FundWrapper.GetTriggerPortInputDestinations(coreIndex + minIndex, (uint)rTITP3MinIndex, ref trigger);
+                    status = _FundWrapper.GetTriggerPortInputDestinations(coreIndex + minIndex, busSegment, ref trigger);
                     if (status != 0)
                     {
 						string errorMessage = _pxiChassisDriver.lookupInstrumentError(status, functionName, false);
@@ -266,14 +266,14 @@ namespace Keysight.KtMPxiChassis
                     uint minIndex = _FundWrapper.GetTriggerPortMinIndex();
                     int status = 0;
 					string functionName = "TriggerPort_Set_InputDestination";
-                    int rTITP3MinIndex = 2;
+                    uint busSegment = 2;
 
                     if (Session.InstrumentModel == "M9010A")
                     {
-                        rTITP3MinIndex = 1;
+                        busSegment = 1;
                     }
 
-                    status = _FundWrapper.SetTriggerPortInputDestinations(coreIndex + minIndex, (uint)rTITP3MinIndex, (int)value);
+                    status = _FundWrapper.SetTriggerPortInputDestinations(coreIndex + minIndex, busSegment, (int)value);
                     if (status != 0)
                     {
 						string errorMessage = _pxiChassisDriver.lookupInstrumentError(status, functionName, false);
@@ -301,14 +301,14 @@ namespace Keysight.KtMPxiChassis
                     uint minIndex = _FundWrapper.GetTriggerPortMinIndex();
                     int status = 0;
 					string functionName = "TriggerPort_get_InputDestination2";
-                    uint rTITP3MinIndex = 3;
+                    uint busSegment = 3;
 
                     if (Session.InstrumentModel == "M9010A")
                     {
-                        rTITP3MinIndex = 2;
+                        busSegment = 2;
                     }
 
-                    status = _FundWrapper.GetTriggerPortInputDestinations(coreIndex + minIndex, rTITP3MinIndex, ref trigger);
+                    status = _FundWrapper.GetTriggerPortInputDestinations(coreIndex + minIndex, busSegment, ref trigger);
                     if (status != 0)
                     {
 						string errorMessage = _pxiChassisDriver.lookupInstrumentError(status, functionName, false);
@@ -330,14 +330,14 @@ namespace Keysight.KtMPxiChassis
                     uint minIndex = _FundWrapper.GetTriggerPortMinIndex();
                     int status = 0;
 					string functionName = "TriggerPort_Set_InputDestination2";
-                    uint rTITP3MinIndex = 3;
+                    uint busSegment = 3;
 
                     if (Session.InstrumentModel == "M9010A")
                     {
-                        rTITP3MinIndex = 2;
+                        busSegment = 2;
                     }
 
-                    status = _FundWrapper.SetTriggerPortInputDestinations(coreIndex + minIndex, rTITP3MinIndex, (int)value);
+                    status = _FundWrapper.SetTriggerPortInputDestinations(coreIndex + minIndex, busSegment, (int)value);
                     if (status != 0)
                     {
 						string errorMessage = _pxiChassisDriver.lookupInstrumentError(status, functionName, false);

@@ -42,7 +42,7 @@ namespace Keysight.KtMPxiChassis
 			: base (parent, repCapName)
 		{
 		}
-		#region IEnumerable<ChannelObj> Members, IEnumerable Members
+		#region IEnumerable<IKtMPxiChassisFan> Members, IEnumerable Members
 
 		/// <summary>
 		/// Adds the names of the fans the chassis reports for this fan tray to the supplied list,
@@ -50,7 +50,7 @@ namespace Keysight.KtMPxiChassis
 		/// </summary>		
 		protected override void GetDynamicRepCapNames (string repCapName, IList<string> physicalNames)
 		{
-			int returnValue = 0;
+			int status = 0;
 			// Fan positions are queried from 1 up to fanCount - 1, so a count of 3 queries positions 1
 			// and 2 and a count of 0 or 1 adds no names; position 0 is the fixed [PhysicalNames]
 			// name FAN1 on KtMPxiChassisFan.
@@ -63,10 +63,10 @@ namespace Keysight.KtMPxiChassis
 			for (int index = minFanIndex; index < fanCount; index++)
 			{
 				string nameBuffer = string.Empty;
-				returnValue = _FundWrapper.GetFanName (trayNumber, Convert.ToUInt32(index), ref nameBuffer);
+				status = _FundWrapper.GetFanName (trayNumber, Convert.ToUInt32(index), ref nameBuffer);
 				// A fan whose name query returns a nonzero status is skipped without an error, so
 				// the list can hold fewer names than the loop covers.
-				if (returnValue == 0)
+				if (status == 0)
 					physicalNames.Add (nameBuffer);
 			}
 
@@ -197,18 +197,18 @@ namespace Keysight.KtMPxiChassis
 			using (AcquireLock())
 			{
 				CheckDisposed();
-				int returnValue = 0;
+				int status = 0;
 
 				// Label passed to the error lookup so a failure message names this operation.
 				string callID = "Fan_get_AlarmClear";
 
 				int index = this.Index + minTrayIndex;
 				// Clears the tray's latched alarm condition, which Occurred reports.
-				returnValue = _FundWrapper.ClearFanTrayAlarmCondition (Convert.ToUInt32 (index));
+				status = _FundWrapper.ClearFanTrayAlarmCondition (Convert.ToUInt32 (index));
 
-				if (returnValue != 0)
+				if (status != 0)
 				{
-					var errMessage = _pxiChassisDriver.lookupInstrumentError (returnValue, callID, false);
+					var errMessage = _pxiChassisDriver.lookupInstrumentError (status, callID, false);
 					throw new KtMPxiChassisException (errMessage);
 				}				
 				this.PollInstrumentErrors();
@@ -225,7 +225,7 @@ namespace Keysight.KtMPxiChassis
 				using (AcquireLock())
 				{
 					CheckDisposed();
-					int returnValue1 = 0;
+					int status = 0;
 
 					bool enabled = false;
 					string callID = "Fan_get_AlarmEnabled";
@@ -233,11 +233,11 @@ namespace Keysight.KtMPxiChassis
 					int index = this.Index + minTrayIndex;
 					// The flag is filled by reference and is returned only when the status is
 					// zero.
-					returnValue1 = _FundWrapper.GetFanTrayAlarmEnable (Convert.ToUInt32 (index), ref enabled);
+					status = _FundWrapper.GetFanTrayAlarmEnable (Convert.ToUInt32 (index), ref enabled);
 
-					if (returnValue1 != 0)
+					if (status != 0)
 					{
-						var errMessage = _pxiChassisDriver.lookupInstrumentError (returnValue1, callID, false);
+						var errMessage = _pxiChassisDriver.lookupInstrumentError (status, callID, false);
 						throw new KtMPxiChassisException (errMessage);
 					}
 					returnValue = enabled;
@@ -252,18 +252,18 @@ namespace Keysight.KtMPxiChassis
 				using (AcquireLock())
 				{
 					CheckDisposed();
-					int returnValue = 0;
+					int status = 0;
 
 					string callID = "Fan_set_AlarmEnabled";
 
 					int index = this.Index + minTrayIndex;
 					// Failure throws before polling, so instrument errors are polled only after a
 					// successful write.
-					returnValue = _FundWrapper.SetFanTrayAlarmEnable (Convert.ToUInt32 (index), value);
+					status = _FundWrapper.SetFanTrayAlarmEnable (Convert.ToUInt32 (index), value);
 
-					if (returnValue != 0)
+					if (status != 0)
 					{
-						var errMessage = _pxiChassisDriver.lookupInstrumentError (returnValue, callID, false);
+						var errMessage = _pxiChassisDriver.lookupInstrumentError (status, callID, false);
 						throw new KtMPxiChassisException (errMessage);
 					}					
 					this.PollInstrumentErrors();
@@ -281,7 +281,7 @@ namespace Keysight.KtMPxiChassis
 				using (AcquireLock())
 				{
 					CheckDisposed();
-					int returnValue2 = 0;
+					int status = 0;
 
 					uint threshold = 0;
 					string callID = "Fan_get_AlarmMinRPM";
@@ -289,11 +289,11 @@ namespace Keysight.KtMPxiChassis
 					int index = this.Index + minTrayIndex;
 					// The threshold comes back unsigned; Convert.ToInt32 below throws
 					// OverflowException if it exceeds int.MaxValue.
-					returnValue2 = _FundWrapper.GetFanUnderspeedAlarmThreshold (Convert.ToUInt32 (index), ref threshold);
+					status = _FundWrapper.GetFanUnderspeedAlarmThreshold (Convert.ToUInt32 (index), ref threshold);
 
-					if (returnValue2 != 0)
+					if (status != 0)
 					{
-						var errMessage = _pxiChassisDriver.lookupInstrumentError (returnValue2, callID, false);
+						var errMessage = _pxiChassisDriver.lookupInstrumentError (status, callID, false);
 						throw new KtMPxiChassisException (errMessage);
 					}
 					returnValue = Convert.ToInt32 (threshold);
@@ -308,18 +308,18 @@ namespace Keysight.KtMPxiChassis
 				using (AcquireLock())
 				{
 					CheckDisposed();
-					int returnValue = 0;
+					int status = 0;
 
 					string callID = "Fan_set_AlarmMinRPM";
 
-					int index = Convert.ToInt32(this.Index + minTrayIndex);
+					int index = this.Index + minTrayIndex;
 					// Convert.ToUInt32 throws OverflowException for a negative value before the
 					// instrument is called.
-					returnValue = _FundWrapper.SetFanUnderspeedAlarmThreshold (Convert.ToUInt32 (index), Convert.ToUInt32 (value));
+					status = _FundWrapper.SetFanUnderspeedAlarmThreshold (Convert.ToUInt32 (index), Convert.ToUInt32 (value));
 
-					if (returnValue != 0)
+					if (status != 0)
 					{
-						var errMessage = _pxiChassisDriver.lookupInstrumentError (returnValue, callID, false);
+						var errMessage = _pxiChassisDriver.lookupInstrumentError (status, callID, false);
 						throw new KtMPxiChassisException (errMessage);
 					}					
 					this.PollInstrumentErrors();
@@ -337,7 +337,7 @@ namespace Keysight.KtMPxiChassis
 				using (AcquireLock())
 				{
 					CheckDisposed();
-					int returnValue1 = 0;
+					int status = 0;
 
 					bool occurred = false;
 					string callID = "Fan_get_AlarmOccurred";
@@ -345,11 +345,11 @@ namespace Keysight.KtMPxiChassis
 					int index = this.Index + minTrayIndex;
 					// Reports whether the alarm has fired for this tray; the flag is filled by
 					// reference.
-					returnValue1 = _FundWrapper.GetFanTrayAlarmCondition (Convert.ToUInt32 (index), ref occurred);
+					status = _FundWrapper.GetFanTrayAlarmCondition (Convert.ToUInt32 (index), ref occurred);
 
-					if (returnValue1 != 0)
+					if (status != 0)
 					{
-						var errMessage = _pxiChassisDriver.lookupInstrumentError (returnValue1, callID, false);
+						var errMessage = _pxiChassisDriver.lookupInstrumentError (status, callID, false);
 						throw new KtMPxiChassisException (errMessage);
 					}
 					returnValue = occurred;
@@ -366,7 +366,7 @@ namespace Keysight.KtMPxiChassis
 			using (AcquireLock())
 			{
 				CheckDisposed();
-				int returnValue = 0;
+				int status = 0;
 				string callID = "Fan_AlarmConfigure";
 
 				int index = this.Index + minTrayIndex;
@@ -376,43 +376,43 @@ namespace Keysight.KtMPxiChassis
 				if (enabled)
 				{
 					// Set speed before enabling
-					returnValue = _FundWrapper.SetFanUnderspeedAlarmThreshold (Convert.ToUInt32 (index), Convert.ToUInt32 (minRPM));
+					status = _FundWrapper.SetFanUnderspeedAlarmThreshold (Convert.ToUInt32 (index), Convert.ToUInt32 (minRPM));
 
 					// A failure here throws before the enable write, so the alarm's enabled state
 					// is left as it was.
-					if (returnValue != 0)
+					if (status != 0)
 					{
-						var errMessage = _pxiChassisDriver.lookupInstrumentError (returnValue, callID, false);
+						var errMessage = _pxiChassisDriver.lookupInstrumentError (status, callID, false);
 						throw new KtMPxiChassisException (errMessage);
 					}
 
 					// Enable the alarm
-					returnValue = _FundWrapper.SetFanTrayAlarmEnable (Convert.ToUInt32 (index), enabled);
+					status = _FundWrapper.SetFanTrayAlarmEnable (Convert.ToUInt32 (index), enabled);
 
-					if (returnValue != 0)
+					if (status != 0)
 					{
-						var errMessage = _pxiChassisDriver.lookupInstrumentError (returnValue, callID, false);
+						var errMessage = _pxiChassisDriver.lookupInstrumentError (status, callID, false);
 						throw new KtMPxiChassisException (errMessage);
 					}
 				}
 				else
 				{
 					// Disable the alarm before setting the speed
-					returnValue = _FundWrapper.SetFanTrayAlarmEnable (Convert.ToUInt32 (index), enabled);
+					status = _FundWrapper.SetFanTrayAlarmEnable (Convert.ToUInt32 (index), enabled);
 
-					if (returnValue != 0)
+					if (status != 0)
 					{
-						var errMessage = _pxiChassisDriver.lookupInstrumentError (returnValue, callID, false);
+						var errMessage = _pxiChassisDriver.lookupInstrumentError (status, callID, false);
 						throw new KtMPxiChassisException (errMessage);
 					}
 
 					// If this write fails, the alarm is already disabled but keeps its previous
 					// threshold.
-					returnValue = _FundWrapper.SetFanUnderspeedAlarmThreshold (Convert.ToUInt32 (index), Convert.ToUInt32 (minRPM));
+					status = _FundWrapper.SetFanUnderspeedAlarmThreshold (Convert.ToUInt32 (index), Convert.ToUInt32 (minRPM));
 
-					if (returnValue != 0)
+					if (status != 0)
 					{
-						var errMessage = _pxiChassisDriver.lookupInstrumentError (returnValue, callID, false);
+						var errMessage = _pxiChassisDriver.lookupInstrumentError (status, callID, false);
 						throw new KtMPxiChassisException (errMessage);
 					}
 				}

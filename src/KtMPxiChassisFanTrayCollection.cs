@@ -33,7 +33,7 @@ namespace Keysight.KtMPxiChassis
             for (int i = Convert.ToInt32(_FundWrapper.GetFanTrayCount()), j = 1; j < i; j++)
             {
                 string strName = "";
-                ret = ret = _FundWrapper.GetFanTrayName(Convert.ToUInt32(j), ref strName);
+                ret = _FundWrapper.GetFanTrayName(Convert.ToUInt32(j), ref strName);
 
                 if (ret == KtPxiCConstants.VI_SUCCESS)
                 {
@@ -150,11 +150,9 @@ namespace Keysight.KtMPxiChassis
                         throw new KtMPxiChassisException(errMessage);
                     }
 
-                    bool AutoControlEnabled = pbtAutoControlEnabled;
-
                     PollInstrumentErrors();
 
-                    return AutoControlEnabled;
+                    return pbtAutoControlEnabled;
 
                 }
             }

@@ -47,7 +47,6 @@ namespace Keysight.KtMPxiChassis
         {
             get 
            {
-                int retVal = KtPxiCConstants.VI_ERROR_PARAMETER1;
                 uint iLinkSlot = 0;
                 uint iLinkMin;
                 int ret = KtPxiCConstants.VI_ERROR_PARAMETER1;
@@ -75,10 +74,9 @@ namespace Keysight.KtMPxiChassis
                         throw new KtMPxiChassisException(errMessage);
                     }
 
-                    retVal = psPCIeNegotiatedLinkSpeed;
  
                    PollInstrumentErrors();
-                    return (PCIeLinkSpeed)retVal;
+                    return (PCIeLinkSpeed)psPCIeNegotiatedLinkSpeed;
                 }
             }
         }
@@ -121,7 +119,7 @@ namespace Keysight.KtMPxiChassis
                     }
 
                     PollInstrumentErrors();
-                    return (int)psPCIeNegotiatedLinkWidth;
+                    return psPCIeNegotiatedLinkWidth;
                 }
             }
         }

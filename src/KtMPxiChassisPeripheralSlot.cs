@@ -47,7 +47,6 @@ namespace Keysight.KtMPxiChassis
         {
             get 
            {
-                int retVal = KtPxiCConstants.VI_ERROR_PARAMETER1;
                uint iSlot = 0;
               uint iSlotMin;
               int ret = KtPxiCConstants.VI_ERROR_PARAMETER1;
@@ -75,10 +74,9 @@ namespace Keysight.KtMPxiChassis
                         throw new KtMPxiChassisException(errMessage);
                     }
 
-                    retVal = psPCIeMaximumLinkSpeed;
  
                    PollInstrumentErrors();
-                    return (PCIeLinkSpeed)retVal;
+                    return (PCIeLinkSpeed)psPCIeMaximumLinkSpeed;
                 }
             }
         }
@@ -121,7 +119,7 @@ namespace Keysight.KtMPxiChassis
                         }
 
                         PollInstrumentErrors();
-                        return (int)psPCIeMaximumLinkWidth;
+                        return psPCIeMaximumLinkWidth;
                     }
             }
         }
@@ -133,7 +131,6 @@ namespace Keysight.KtMPxiChassis
         {
             get 
            {
-                int retVal = KtPxiCConstants.VI_ERROR_PARAMETER1;
                uint iSlot = 0;
                uint iSlotMin;
                int ret = KtPxiCConstants.VI_ERROR_PARAMETER1;
@@ -161,12 +158,11 @@ namespace Keysight.KtMPxiChassis
                         throw new KtMPxiChassisException(errMessage);
                     }
 
-                    retVal = psPCIeNegotiatedLinkSpeed;
 
  
  
                    PollInstrumentErrors();
-                    return (PCIeLinkSpeed)retVal;
+                    return (PCIeLinkSpeed)psPCIeNegotiatedLinkSpeed;
                 }
             }
         }
@@ -209,7 +205,7 @@ namespace Keysight.KtMPxiChassis
                     }
 
                     PollInstrumentErrors();
-                    return (int)psPCIeNegotiatedLinkWidth;
+                    return psPCIeNegotiatedLinkWidth;
                 }
             }
         }

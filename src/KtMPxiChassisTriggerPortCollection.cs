@@ -118,8 +118,7 @@ namespace Keysight.KtMPxiChassis
                 using (AcquireLock())
                 {
                     CheckDisposed();
-                    int returnValue = 0;
-                    returnValue = (int)this._FundWrapper.GetDefaultPxiBusSegmentTriggerPortIsConnectedTo();
+                    int returnValue = (int)this._FundWrapper.GetDefaultPxiBusSegmentTriggerPortIsConnectedTo();
                     PollInstrumentErrors();
                     return returnValue;
                 }

@@ -169,7 +169,6 @@ namespace Keysight.KtMPxiChassis
                     uint alarmIndex = (uint) this.Index;
                     int err = (int) KtMPxiChassisErrorCodes.Good;
                     string _methodName = "VoltageRail_get_AlarmEnabled";
-                    alarmIndex = 0;
                     bool returnValue = false;
 
                     string railName = this.PhysicalName;
@@ -191,7 +190,6 @@ namespace Keysight.KtMPxiChassis
                     uint alarmIndex = (uint) this.Index;
                     int err = (int) KtMPxiChassisErrorCodes.Good;
                     string _methodName = "VoltageRail_set_AlarmEnabled";
-                    alarmIndex = 0;
 
                     string railName = this.PhysicalName;
                     alarmIndex = _pxiChassisDriver.GetAlarmIndex(railName);
